@@ -16,10 +16,12 @@ public class JobTests {
   [Fact]
   public void WaterRisesUntilTheFloodEndsTheRound() {
     scene.Play("50");
+    Assert.Contains("water 0.000", $"{scene}");
+    scene.Play("Space 50");
     Assert.InRange(scene.Water.transform.position.y, 0.09f, 0.1f);
     Assert.Equal("Remaining: 9 s.", scene.Game.RemainingTimeText.text);
     scene.Play("600");
-    Assert.Contains("screens [StartGameScreen GameOverScreen]", $"{scene}");
+    Assert.Contains("screens [GameOverScreen]", $"{scene}");
     Assert.Contains(scene.Game.LoseJokesText.text, new[] { "HA-HA-HA.\nHumans are shift", "And it's all?\nWimp.", "Robot homini lupus est.\nArrrr" });
     Assert.Equal(0, Time.timeScale);
   }
@@ -54,15 +56,15 @@ public class JobTests {
 
   [Fact]
   public void KeysAndMouseMoveThePlayer() {
-    scene.Play("MouseX=6");
+    scene.Play("MouseX=6 MouseY=-2");
     scene.Play("50 W");
-    Assert.Contains("player (3.00, 1.00, 0.00) camera (-0.00, 90.00, 0.00)", $"{scene}");
+    Assert.Contains("player (3.00, 1.00, -0.00) camera (30.00, 90.00, 0.00)", $"{scene}");
     scene.Play("50 W LeftShift");
     scene.Play("50 S");
     scene.Play("50 D");
     Assert.Contains("player (6.50, 1.00, -1.50)", $"{scene}");
-    scene.Play("MouseY=-2 Space");
-    Assert.Contains("camera (30.00, 90.00, 0.00) velocity (2.50, 4.33, 0.00)", $"{scene}");
+    scene.Play("Space");
+    Assert.Contains("velocity (0.00, 5.00, 0.00)", $"{scene}");
   }
 
   [Fact]

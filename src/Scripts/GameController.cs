@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour {
     }
 
 
-    if (!IsGameOver) {
+    if (IsGameStarted && !IsGameOver) {
       Second += Time.deltaTime;
       if (Second >= 1) {
         LastWaterPosition = Water.transform.localPosition;

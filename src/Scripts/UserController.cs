@@ -42,11 +42,14 @@ public class UserController : MonoBehaviour
 
     CameraTransform.localEulerAngles = new Vector3(-rotY, rotX, 0);
 
+    var forward = CameraTransform.forward;
+    forward.y = 0;
+
     if (Input.GetKey(MoveForward)) {
-      UserTransform.position += CameraTransform.forward.normalized * CurrentSpeed * Time.deltaTime;
+      UserTransform.position += forward.normalized * CurrentSpeed * Time.deltaTime;
     }
     if (Input.GetKey(MoveBack)) {
-      UserTransform.position -= CameraTransform.forward.normalized * (CurrentSpeed / 2) * Time.deltaTime;
+      UserTransform.position -= forward.normalized * (CurrentSpeed / 2) * Time.deltaTime;
     }
     if (Input.GetKey(MoveRight)) {
       UserTransform.position += CameraTransform.right.normalized * (CurrentSpeed / 2) * Time.deltaTime;
@@ -55,7 +58,7 @@ public class UserController : MonoBehaviour
       UserTransform.position -= CameraTransform.right.normalized * (CurrentSpeed / 2) * Time.deltaTime;
     }
     if (Input.GetKeyDown(MoveJump)) {
-      RigidBody.AddForce(CameraTransform.up * RunSpeed, ForceMode.Impulse);
+      RigidBody.AddForce(UserTransform.up * RunSpeed, ForceMode.Impulse);
     }
   }
 }
