@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.Characters.FirstPerson;
-using UnityEngine.UI;
 using System;
-using UnityEngine.SceneManagement;
 
 public class GameController : MonoBehaviour {
   public Vector3 StartPosUser;
