@@ -51,10 +51,7 @@ public class WaterControl : MonoBehaviour
         Sign[i] *= -1;
       }
 
-      float x = 0;
-      float z = 0;
-
-      float yOffset = Mathf.PerlinNoise(x, z) * Sign[i] * 0.7f * Time.deltaTime;
+      float yOffset = Mathf.PerlinNoise(0, 0) * Sign[i] * 0.7f * Time.deltaTime;
       Vertices[i].y += yOffset;
 
       if (i == Vertices.Length - 1) {
